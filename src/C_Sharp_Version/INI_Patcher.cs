@@ -56,10 +56,10 @@ namespace ConsoleApplication1
                 string Gespeicherter_Pfad = Path.GetTempPath();
                 string Benötigter_Pfad = Gespeicherter_Pfad + "KVK.INI";
 
-                if (File.Exists(Benötigter_Pfad))
+                if (temp == dateilist[0] && File.Exists(Benötigter_Pfad))
                     File.Delete(Benötigter_Pfad); //Lösche vorhandene Datei
 
-                using (FileStream fs = File.OpenWrite(Benötigter_Pfad))
+                using (FileStream fs = File.Open(Benötigter_Pfad, FileMode.Append))
                     using (StreamWriter writer = new StreamWriter(fs, System.Text.Encoding.GetEncoding(OEMCode)))
                         writer.WriteLine(line); //Speichere neue Datei
 
