@@ -36,13 +36,12 @@ namespace ConsoleApplication1
         }
         private static void Lesen()
         {
-            string[] dateilist = new string[] { };
-            dateilist = Directory.GetFiles(ordner, "*.??k"); //Hole alle Dateien
+            string[] dateilist = Directory.GetFiles(ordner, "*.??k"); //Hole alle Dateien
 
             foreach (string temp in dateilist)
             {
                 RegistryKey srk = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Nls\\CodePage"); //Zugriff auf die Registry
-                int OEMCode = (int.Parse((string)srk.GetValue("OEMCP"))); //Zahlenwert Codepage
+                int OEMCode = int.Parse((string)srk.GetValue("OEMCP")); //Zahlenwert Codepage
                 StreamReader reader = new StreamReader(temp, System.Text.Encoding.GetEncoding(OEMCode));
                 string line = reader.ReadToEnd(); //Lese Datei
                 reader.Close();
