@@ -38,11 +38,11 @@ namespace ConsoleApplication1
         {
             string[] dateilist = Directory.GetFiles(ordner, "*.??k"); //Hole alle Dateien
 
-            foreach (string temp in dateilist)
+            foreach (string datei in dateilist)
             {
                 RegistryKey srk = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Nls\\CodePage"); //Zugriff auf die Registry
                 int OEMCode = int.Parse((string)srk.GetValue("OEMCP")); //Zahlenwert Codepage
-                StreamReader reader = new StreamReader(temp, System.Text.Encoding.GetEncoding(OEMCode));
+                StreamReader reader = new StreamReader(datei, System.Text.Encoding.GetEncoding(OEMCode));
                 string line = reader.ReadToEnd(); //Lese Datei
                 reader.Close();
 
@@ -55,14 +55,14 @@ namespace ConsoleApplication1
                 string Gespeicherter_Pfad = Path.GetTempPath();
                 string Benötigter_Pfad = Gespeicherter_Pfad + "KVK.INI";
 
-                if (temp == dateilist[0] && File.Exists(Benötigter_Pfad))
+                if (datei == dateilist[0] && File.Exists(Benötigter_Pfad))
                     File.Delete(Benötigter_Pfad); //Lösche vorhandene Datei
 
                 using (FileStream fs = File.Open(Benötigter_Pfad, FileMode.Append))
                     using (StreamWriter writer = new StreamWriter(fs, System.Text.Encoding.GetEncoding(OEMCode)))
                         writer.WriteLine(line); //Speichere neue Datei
 
-                File.Delete(temp); //Lösche nicht umgewandelte Datei aus der Ordnerlist
+                File.Delete(datei); //Lösche nicht umgewandelte Datei aus der Ordnerlist
             }
         }
     }
